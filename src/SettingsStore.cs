@@ -26,7 +26,8 @@ namespace OutJiraAddIn
 
         public static void SaveProfiles(IEnumerable<JiraServerProfile> profiles)
         {
-            var profilesRegistrySubKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot).CreateSubKey(KN_Profiles);
+            using var addInRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot);
+            using var profilesRegistrySubKey = addInRootKey.CreateSubKey(KN_Profiles);
             //Remove all subkeys before saving
             foreach (var sk in profilesRegistrySubKey.GetSubKeyNames())
             {
@@ -44,7 +45,9 @@ namespace OutJiraAddIn
         {
             // The profile name becomes the key name, so two profiles with the same name overwrite
             // each other.
-            var profileRegistyKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot).CreateSubKey(KN_Profiles).CreateSubKey(profile.ProfileName);
+            using var addInRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot);
+            using var profilesRegistrySubKey = addInRootKey.CreateSubKey(KN_Profiles);
+            using var profileRegistyKey = profilesRegistrySubKey.CreateSubKey(profile.ProfileName);
             SaveValue(profileRegistyKey, VN_URL, profile.Url);
             SaveValue(profileRegistyKey, VN_User, profile.Username);
             // An empty or null password is stored as an empty string, since there is nothing to
@@ -92,7 +95,8 @@ namespace OutJiraAddIn
 
         public static IEnumerable<JiraServerProfile> LoadProfiles()
         {
-            var profilesRegistrySubKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot).CreateSubKey(KN_Profiles);
+            using var addInRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot);
+            using var profilesRegistrySubKey = addInRootKey.CreateSubKey(KN_Profiles);
 
             var profNames = profilesRegistrySubKey.GetSubKeyNames();
             var lstProfiles = new List<JiraServerProfile>();
@@ -100,7 +104,7 @@ namespace OutJiraAddIn
             {
                 // Every value is read with ToString, so a profile key lacking any of these values
                 // throws when loaded.
-                var profKey = profilesRegistrySubKey.OpenSubKey(profName);
+                using var profKey = profilesRegistrySubKey.OpenSubKey(profName);
                 var p = new JiraServerProfile();
                 p.ProfileName = profName;
                 p.Url = profKey.GetValue(VN_URL).ToString();
@@ -118,7 +122,7 @@ namespace OutJiraAddIn
 
         public static string GetDefaultProfileName()
         {
-            var addInRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot);
+            using var addInRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot);
 
             // Returns null when no default has ever been set, rather than throwing.
             if (Array.IndexOf(addInRootKey.GetValueNames(),VN_DefaultProfileName) >= 0)
@@ -130,7 +134,8 @@ namespace OutJiraAddIn
 
         public static void SetDefaultProfileName(string value)
         {
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot).SetValue(VN_DefaultProfileName,value);
+            using var addInRootKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KN_AddInRoot);
+            addInRootKey.SetValue(VN_DefaultProfileName,value);
 
         }
     }

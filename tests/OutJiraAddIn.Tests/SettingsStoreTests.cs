@@ -1,4 +1,6 @@
 using Microsoft.Win32;
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -18,6 +20,12 @@ namespace OutJiraAddIn.Tests
             return new JiraServerProfile { ProfileName = name, Url = "https://" + name + ".example", Username = name + "-user", Password = password, LastProjectKey = "PRJ", LastIssueeType = "Bug", LastPriority = "High" };
         }
 
+        // What Mono has written to disk for a key: ~/.mono/registry keeps each key's values in a file.
+        static string StoredValues(string key)
+        {
+            return File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono/registry/CurrentUser/jiraoutlookintegrationaddin", key, "values.xml"));
+        }
+
         [Fact]
         public void SaveProfilesStoresEachProfileWithItsPasswordEncrypted()
         {
@@ -31,6 +39,7 @@ namespace OutJiraAddIn.Tests
             Assert.Equal("High", key.GetValue("LastPriority"));
             Assert.Equal(RegistryValueKind.Binary, key.GetValueKind("Pwd"));
             Assert.DoesNotContain("s3cret", System.Text.Encoding.UTF8.GetString((byte[])key.GetValue("Pwd")));
+            Assert.Contains("https://work.example", StoredValues("profiles/work"));
         }
 
         [Fact]
@@ -85,6 +94,7 @@ namespace OutJiraAddIn.Tests
             SettingsStore.SetDefaultProfileName("work");
 
             Assert.Equal("work", SettingsStore.GetDefaultProfileName());
+            Assert.Contains("work", StoredValues(""));
         }
     }
 }
